@@ -4,8 +4,8 @@ public class PersistentManager : MonoBehaviour {
 
 	static PersistentManager instance = null;
 
-	// Use this for initialization
-	void Start () {
+	// Runs on load, before any Start, so a second copy goes before its scripts start.
+	void Awake () {
 		MakePersistent ();
 	}
 
