@@ -206,11 +206,12 @@ namespace UnityEngine {
 		public Transform parent {
 			get { return parentTf; }
 			set {
-				Vector3 world = position;
+				Vector3 world = position, scale = lossyScale;
 				parentTf?.children.Remove(this);
 				parentTf = value;
 				value?.children.Add(this);
 				position = world;
+				localScale = value == null ? scale : Unscale(scale, value.lossyScale);
 			}
 		}
 		public void SetParent(Transform p, bool worldPositionStays = true) {

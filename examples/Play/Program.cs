@@ -68,11 +68,14 @@ public static class Program {
 	static void Show(GameObject go) {
 		if (go == null) return;
 		Console.WriteLine(go.name + (go.activeInHierarchy ? " active" : " inactive") + " at " + go.transform.position + (go.transform is RectTransform r ? " anchored " + r.anchoredPosition : ""));
+		if (go.transform.childCount > 0)
+			Console.WriteLine("  children: " + string.Join(", ", go.transform.Cast<Transform>().Select(t => t.gameObject.name + " at " + t.position)));
 		foreach (Component c in go.GetComponentsInChildren<Component>().Where(x => x.gameObject == go && !(x is Transform))) {
 			var parts = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.DeclaringType != typeof(UnityEngine.Object))
 				.Select(f => f.Name + "=" + Describe(f.GetValue(c)))
 				.Concat(c.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.DeclaringType == c.GetType() && p.GetIndexParameters().Length == 0)
 				.Select(p => p.Name + "=" + Describe(p.GetValue(c))));
+			if (c is Behaviour b) parts = parts.Prepend("enabled=" + b.enabled);
 			Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", parts));
 		}
 	}
@@ -80,6 +83,7 @@ public static class Program {
 	static string Describe(object v) {
 		if (v is UnityEngine.Object o) return !o ? "null" : o is Component c ? c.gameObject.name : o.name;
 		if (v is Material m) return string.Join(" ", m.colors.Select(x => x.Key + "=" + x.Value).Concat(m.offsets.Select(x => x.Key + " offset " + x.Value)).Concat(m.scales.Select(x => x.Key + " scale " + x.Value)));
+		if (v is UnityEngine.Events.UnityEvent || (v != null && v.GetType().Name.StartsWith("UnityEvent"))) return "(handler)";
 		if (v is Array a) return "[" + string.Join(", ", a.Cast<object>().Select(Describe)) + "]";
 		if (v is System.Collections.IList l) return l.Count + " items";
 		if (v is float f) return f.ToString("0.###", Inv);

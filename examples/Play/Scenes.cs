@@ -265,10 +265,17 @@ public static class Scenes {
 		ui.progressBar = Progress(canvas.transform);
 
 		// The room the ball rides around inside: floor, walls and ceiling.
-		Box("Platform", null, 0, 0, 26, 1, Magnet);
+		Box("Platform", null, -8.5f, 0, 9, 1, Magnet);
+		Box("PlatformRight", null, 8.5f, 0, 9, 1, Magnet);
 		Box("Ceiling", null, 0, 13, 26, 1, Magnet);
 		Box("WallLeft", null, -12.5f, 6.5f, 1, 14, Magnet);
 		Box("WallRight", null, 12.5f, 6.5f, 1, 14, Magnet);
+		// The floor's middle moves under the spawn point, for the Charged ball to ride.
+		GameObject moving = Box("MovingPlatform", null, 0, 0, 6, 1, Magnet);
+		moving.Add<Rigidbody2D>().gravityScale = 0;
+		WaypointFollowerFD fd = moving.Add<WaypointFollowerFD>();
+		fd.waypointList = Path("PlatformPath", -1, 0, 1, 0);
+		fd.loop = true; fd.speed = 1;
 		Box("KillZone", null, 0, -30, 200, 4, IgnoreRaycast).Add<KillZone>();
 		return canvas.transform;
 	}
@@ -347,7 +354,7 @@ public static class Scenes {
 		PowerPoint boost = Point<PowerPoint>("BoostPoint", 3, 2.5f, boostBall, 5);
 
 		// Hazards.
-		GameObject lava = LavaBlock("Lava", null, 0, -10, 8, 1);
+		GameObject lava = LavaBlock("Lava", null, -6, -8, 12, 1);
 		Make("LavaGlow", lava.transform).Add<Renderer>();
 		GameObject pipe = Box("DrippingPipe", null, 10, -3, 1, 1, IgnoreRaycast);
 		Make("SplashBottom", Make("WaterDrip", pipe.transform).transform, 0, -8);
@@ -371,12 +378,6 @@ public static class Scenes {
 		room.water.topHeight = 6; room.water.bottomHeight = -1; room.water.amount = 0.2f;
 		room.riseSpeed = 0.5f; room.lowerSpeed = 0.5f;
 
-		// A moving magnet platform under the spawn, for the Charged ball.
-		GameObject moving = Box("MovingPlatform", null, -6, -6, 6, 1, Magnet);
-		moving.Add<Rigidbody2D>().gravityScale = 0;
-		WaypointFollowerFD fd = moving.Add<WaypointFollowerFD>();
-		fd.waypointList = Path("PlatformPath", -6, -6, 6, -6);
-		fd.loop = true; fd.speed = 2;
 
 		// Machinery to the right: a powered container passing a scanner, the lava containers and their filler.
 		GameObject pc = Box("PowerContainer", null, 30, 5, 1, 1);
