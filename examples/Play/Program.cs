@@ -1,4 +1,4 @@
-// The start: loads MainMenu (or the scene named as the one argument), then plays the game from typed
+// The start: loads MainMenu (or the scene named as the argument; --release for a release build), then plays the game from typed
 // commands, one a line. Frames of 1/60 s run only during `wait`.
 using System;
 using System.Globalization;
@@ -15,8 +15,10 @@ public static class Program {
 	public static void Main(string[] args) {
 		Engine.Output = line => Console.WriteLine("[" + Time.time.ToString("F2", Inv) + "] " + line);
 		PlayerPrefs.UseFile(Path.Combine(Directory.GetCurrentDirectory(), "playerprefs.txt"));
+		// --release plays it as a release build would: Debug.isDebugBuild is false.
+		Engine.IsDebugBuild = !args.Contains("--release");
 		Scenes.Register();
-		Engine.LoadScene(args.Length > 0 ? args[0] : "MainMenu");
+		Engine.LoadScene(args.FirstOrDefault(a => a != "--release") ?? "MainMenu");
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null) {
 			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
