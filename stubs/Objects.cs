@@ -29,11 +29,6 @@ namespace UnityEngine {
 			go.transform.root.gameObject.keep = true;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object {
-			GameObject src = original as GameObject ?? (original as Component).gameObject;
-			return Instantiate(original, src.transform.position, src.transform.rotation);
-		}
-
 		/// <summary>Copies the whole hierarchy of the original, pointing references inside it at the copies.</summary>
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
 			GameObject src = original as GameObject ?? (original as Component).gameObject;
@@ -97,7 +92,6 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		internal readonly List<Component> components = new List<Component>();
 		internal bool keep, prefab;
-		internal readonly long id = Engine.NextId();
 		public string tag = "Untagged";
 		public int layer;
 		public bool activeSelf { get; internal set; } = true;
@@ -124,10 +118,7 @@ namespace UnityEngine {
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public T GetComponent<T>() { foreach (Component c in components) if (c is T t && !c.destroyed) return t; return default(T); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() {
-			return transform.Walk().SelectMany(tf => tf.gameObject.components).Where(c => !c.destroyed).OfType<T>().ToArray();
-		}
+		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
 		public void SetActive(bool value) {
 			bool was = activeInHierarchy;
@@ -149,7 +140,6 @@ namespace UnityEngine {
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public new string name { get { return go.name; } set { go.name = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 	}
 
 	public class Behaviour : Component {
@@ -173,7 +163,6 @@ namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -201,7 +190,6 @@ namespace UnityEngine {
 			set { localPosition = parentTf == null ? value : Unscale(value - parentTf.position, parentTf.lossyScale); }
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Transform parent {
 			get { return parentTf; }
@@ -213,10 +201,6 @@ namespace UnityEngine {
 				position = world;
 				localScale = value == null ? scale : Unscale(scale, value.lossyScale);
 			}
-		}
-		public void SetParent(Transform p, bool worldPositionStays = true) {
-			if (worldPositionStays) parent = p;
-			else { parentTf?.children.Remove(this); parentTf = p; p?.children.Add(this); }
 		}
 		public Transform root { get { return parentTf == null ? this : parentTf.root; } }
 		public int childCount { get { return children.Count; } }

@@ -9,7 +9,7 @@ namespace UnityEngine {
 
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
-		public float gravityScale = 1, mass = 1;
+		public float gravityScale = 1;
 		public bool simulated = true;
 		float angle;
 		Vector2 force;
@@ -20,7 +20,7 @@ namespace UnityEngine {
 		public void AddForce(Vector2 f) { force += f; }
 
 		internal void Step(float dt) {
-			velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
+			velocity += (Physics2D.gravity * gravityScale + force) * dt;
 			force = Vector2.zero;
 			MovePosition((Vector2)transform.position + velocity * dt);
 		}

@@ -12,7 +12,6 @@ namespace UnityEngine {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch {
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -21,7 +20,6 @@ namespace UnityEngine {
 		static readonly List<(Touch touch, bool tap)> fingers = new List<(Touch, bool)>();
 		static readonly HashSet<string> keys = new HashSet<string>();
 		static readonly HashSet<int> buttons = new HashSet<int>();
-		static int nextFinger;
 		public static Vector3 mousePosition;
 
 		public static int touchCount { get { return fingers.Count; } }
@@ -32,7 +30,7 @@ namespace UnityEngine {
 
 		/// <summary>Host input: a finger held at the point until Release; a tap is lifted the next frame.</summary>
 		public static void Press(Vector2 position, bool tap = false) {
-			fingers.Add((new Touch { fingerId = nextFinger++, position = position, phase = TouchPhase.Began }, tap));
+			fingers.Add((new Touch { position = position, phase = TouchPhase.Began }, tap));
 		}
 		public static void Release() { for (int i = 0; i < fingers.Count; i++) fingers[i] = (End(fingers[i].touch), false); }
 		public static void PressKey(string key) { keys.Add(key); }

@@ -50,13 +50,12 @@ namespace UnityEngine.UI {
 	}
 
 	public class Slider : Selectable {
-		public float minValue = 0, maxValue = 1;
 		float current;
 		public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 		public float value {
 			get { return current; }
 			set {
-				float v = Math.Clamp(value, minValue, maxValue);
+				float v = Math.Clamp(value, 0, 1);
 				if (v == current) return;
 				current = v;
 				onValueChanged.Invoke(v);

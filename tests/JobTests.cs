@@ -7,8 +7,8 @@ using Xunit;
 
 /// <summary>One test a job of ../shared/JOBS.md, played through the host's scenes.</summary>
 public class JobTests : GameTest {
-	static AudioSource Sfx { get { return Obj("Persistent").GetComponentsInChildren<AudioSource>()[1]; } }
-	static AudioSource Music { get { return Obj("Persistent").GetComponentsInChildren<AudioSource>()[0]; } }
+	static AudioSource Sfx { get { return Obj("Persistent").GetComponents<AudioSource>()[1]; } }
+	static AudioSource Music { get { return Obj("Persistent").GetComponents<AudioSource>()[0]; } }
 
 	[Fact]
 	public void MainMenuSlidesMenusPlaysClicksGoesBackAndExits() {
@@ -162,7 +162,7 @@ public class JobTests : GameTest {
 		Assert.True(ball.GetComponent<Rigidbody2D>().velocity.x > 3);
 		Assert.InRange(ball.transform.position.y, 2.3f, 2.7f);
 		Assert.InRange(Camera.main.transform.position.x - ball.transform.position.x, -2, 2);
-		Assert.True(ball.GetComponentInChildren<ParticleSystem>().emitted > 0);
+		Assert.True(ball.transform.Find("Trail").GetComponent<ParticleSystem>().emitted > 0);
 		Input.Release();
 		Wait(0.5f);
 		Assert.True(ball.GetComponent<Rigidbody2D>().velocity.y < -1);

@@ -60,7 +60,7 @@ public static class Program {
 	}
 
 	static void Set(GameObject go, string component, string field, string value) {
-		Component c = go.GetComponentsInChildren<Component>().First(x => x.gameObject == go && x.GetType().Name == component);
+		Component c = go.GetComponents<Component>().First(x => x.GetType().Name == component);
 		FieldInfo f = c.GetType().GetField(field);
 		object v = f.FieldType == typeof(bool) ? bool.Parse(value) : f.FieldType == typeof(int) ? int.Parse(value)
 			: f.FieldType == typeof(float) ? F(value) : (object)value;
@@ -72,7 +72,7 @@ public static class Program {
 		Console.WriteLine(go.name + (go.activeInHierarchy ? " active" : " inactive") + " at " + go.transform.position + (go.transform is RectTransform r ? " anchored " + r.anchoredPosition : ""));
 		if (go.transform.childCount > 0)
 			Console.WriteLine("  children: " + string.Join(", ", go.transform.Cast<Transform>().Select(t => t.gameObject.name + " at " + t.position)));
-		foreach (Component c in go.GetComponentsInChildren<Component>().Where(x => x.gameObject == go && !(x is Transform))) {
+		foreach (Component c in go.GetComponents<Component>().Where(x => !(x is Transform))) {
 			var parts = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.DeclaringType != typeof(UnityEngine.Object))
 				.Select(f => f.Name + "=" + Describe(f.GetValue(c)))
 				.Concat(c.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.DeclaringType == c.GetType() && p.GetIndexParameters().Length == 0)
