@@ -69,6 +69,24 @@ public class RuleTests : GameTest {
 	}
 
 	[Fact]
+	public void BallChosenOnASecondMenuVisitIsTheOneSpawned() {
+		PlayerPrefs.SetInt("ability1", 1);
+		PlayReactor(false);
+		Click("BtnRespawn");
+		Click("BtnMainMenu");
+		Wait(0.5f);
+		Click("BtnAbilities");
+		Click("BtnBall1");
+		Click("BtnLock");
+		Click("BtnBack");
+		Click("BtnPlay");
+		Click("BtnStandard");
+		Click("BtnPlayLevel");
+		Wait(0.5f);
+		Assert.NotNull(Player.GetComponent<BlastAbility>());
+	}
+
+	[Fact]
 	public void SettingsFallBackToMediumAndIgnoreLevelsOutOfRange() {
 		Menu();
 		Click("BtnSettings");
