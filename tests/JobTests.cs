@@ -324,6 +324,8 @@ public class JobTests : GameTest {
 		GameObject crate = GameObject.Find("LavaContainer(Clone)");
 		Assert.True(WaitFor(() => Get<LavaPump>("LavaPump").isOn));
 		Assert.True(crate.GetComponent<LavaContainer>().amount < 1);
+		Assert.False(crate.GetComponent<WaypointFollower>().enabled);
+		Assert.InRange(crate.transform.position.x, 39.9f, 40);
 		Assert.True(WaitFor(() => !Get<LavaPump>("LavaPump").isOn));
 		Assert.Equal(1, crate.GetComponent<LavaContainer>().amount);
 		Assert.True(WaitFor(() => !crate));
