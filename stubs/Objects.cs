@@ -100,7 +100,6 @@ namespace UnityEngine {
 			this.name = name;
 			Attach(types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
 			Engine.Register(this);
-			foreach (Type t in types) if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }

@@ -10,7 +10,10 @@ using Xunit;
 public abstract class GameTest : IDisposable {
 	protected static readonly Vector2 Right = new Vector2(1500, 500), Left = new Vector2(100, 500);
 
-	protected GameTest() {
+	protected GameTest() { Restart(); }
+
+	/// <summary>A new start of the program: a fresh engine with the host's scenes and nothing saved.</summary>
+	protected static void Restart() {
 		Engine.Reset();
 		Engine.Output = null;
 		Scenes.Register();

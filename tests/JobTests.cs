@@ -95,8 +95,7 @@ public class JobTests : GameTest {
 		Assert.Equal(0.3f, Music.volume);
 		Assert.Equal(0.3f, Sfx.volume);
 
-		Engine.Reset();
-		Scenes.Register();
+		Restart();
 		PlayerPrefs.SetInt("gfxlvl", 1);
 		PlayerPrefs.SetFloat("audioVol", 0.3f);
 		Menu();
@@ -213,8 +212,7 @@ public class JobTests : GameTest {
 	}
 
 	void Ball(int ability, bool hold = true) {
-		Engine.Reset();
-		Scenes.Register();
+		Restart();
 		PlayerPrefs.SetInt("ability" + ability, 1);
 		PlayerPrefs.SetInt("playerAbility", ability);
 		PlayReactor(hold);
@@ -406,8 +404,7 @@ public class JobTests : GameTest {
 		Wait(1.5f);
 		Assert.Equal("FPS: 60", GUI.labels.Single().text);
 
-		Engine.Reset();
-		Scenes.Register();
+		Restart();
 		PlayerPrefs.SetInt("Reactor0", 1);
 		Engine.LoadScene("MainMenu");
 		Get<PrefsDebug>("Persistent").resetPrefs = true;

@@ -96,8 +96,7 @@ public class RuleTests : GameTest {
 		Assert.Equal(1, QualitySettings.GetQualityLevel());
 		Assert.False(Get<Button>("BtnMedium").interactable);
 
-		Engine.Reset();
-		Scenes.Register();
+		Restart();
 		PlayerPrefs.SetInt("gfxlvl", 5);
 		Menu();
 		Assert.Equal(5, QualitySettings.GetQualityLevel());
