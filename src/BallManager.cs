@@ -27,6 +27,7 @@ public class BallManager : MonoBehaviour {
 	}
 
 	public virtual void KillPlayer(bool respawnMenu = false) {
+		if (!isAlive) return;
 		sound.PlayPlayerDeath();
 		isAlive = false;
 		Debug.Log("Player Died");

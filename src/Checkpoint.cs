@@ -20,6 +20,7 @@ public class Checkpoint : GoalPoint {
 			playerTrans.GetComponent<Rigidbody2D> ().velocity = Vector3.Lerp(playerRB.velocity, targetDirection * pullSpeed, Time.deltaTime * accelFactor);
 
 		} else {
+			pullingPlayer = false;
 
 			Debug.Log ("Checkpoint reached!");
 

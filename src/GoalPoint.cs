@@ -97,6 +97,7 @@ public class GoalPoint : PowerPoint {
 
 
 		} else {
+			pullingPlayer = false;
 
 			if (Debug.isDebugBuild) {
 				Debug.Log ("Goal reached!");

@@ -45,6 +45,7 @@ public class GoalTutorial : GoalPoint {
 			playerTrans.GetComponent<Rigidbody2D>().velocity = Vector3.Lerp(playerRB.velocity, toGoal * pullSpeed, Time.deltaTime * accelFactor);
 		} else {
 			//goal reached. Disable Player movement
+			pullingPlayer = false;
 
 			if (Debug.isDebugBuild) {
 				Debug.Log("Goal reached!");

@@ -237,10 +237,12 @@ public class JobTests : GameTest {
 	public void GoalsSaveProgressUnlockAndEndInVictory() {
 		PlayReactor();
 		Wait(3);
+		Assert.Equal(1, Logged("Goal reached!"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Reactor0"));
 		Assert.Equal(0.25f, PlayerPrefs.GetFloat("Reactor_percent"));
 		Assert.Equal(Vector3.zero, Obj("Gate0").transform.Find("Gate").localPosition);
 		Wait(11);
+		Assert.Equal(1, Logged("Checkpoint reached!"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Plant"));
 		Assert.Equal(Obj("NewSpawnPoint").transform.position, Obj("LevelManager").transform.position);
 		Wait(26);
@@ -305,7 +307,7 @@ public class JobTests : GameTest {
 		Assert.True(pulsed.activated);
 		Player.transform.position = new Vector3(-3, 10.5f, 0);
 		Assert.True(WaitFor(() => !Player, 0.2f));
-		Assert.True(Logged("Player Died") > 0);
+		Assert.Equal(1, Logged("Player Died"));
 		Assert.Equal(11, Obj("MainBeam").GetComponent<LineRenderer>().positions[1].y, 1);
 		Assert.True(WaitFor(() => !pulsed.activated, 1.1f));
 		Assert.True(WaitFor(() => pulsed.activated, 1.1f));
