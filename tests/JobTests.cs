@@ -135,6 +135,7 @@ public class JobTests : GameTest {
 	[Fact]
 	public void PersistentServicesSurviveLoadsAndRestoreGoals() {
 		PlayerPrefs.SetInt("Reactor0", 1);
+		PlayerPrefs.SetInt("Reactor3", 1);
 		PlayReactor(false);
 		Assert.Single(GameObject.FindGameObjectsWithTag("Persistent"));
 		Assert.Equal("GameMusic", Music.clip.name);
@@ -142,6 +143,7 @@ public class JobTests : GameTest {
 		Wait(1);
 		Assert.True(Get<Image>("BlackScreen").color.a < alpha);
 		Assert.Equal(Vector3.zero, Obj("Gate0").transform.Find("Gate").localPosition);
+		Assert.Equal(Vector3.zero, Obj("Gate3").transform.Find("Gate").localPosition);
 
 		SceneManager.LoadSceneAsync("MainMenu");
 		Wait(1);
@@ -362,15 +364,16 @@ public class JobTests : GameTest {
 	[Fact]
 	public void TutorialStepsThroughItsMessagesToVictory() {
 		Menu();
+		Input.Press(Right);
 		Click("BtnTutorial");
 		Text text = null;
 		Assert.True(WaitFor(() => (text = Get<Text>("TutText")) != null && text.text.StartsWith("This is the plasmoid."), 3));
+		Assert.Equal(0, Logged("Goal reached!"));
 		Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);
 		Wait(1);
 		Assert.True(OnScreen(Y("TutScreen")));
 		Click("BtnTutClose");
 		Assert.True(WaitFor(() => OnScreen(Y("ControlIndicators")), 2));
-		Input.Press(Right);
 		foreach (string next in new[] { "This is a goal point.", "Reaching 2", "Reaching all 4", "Progress is saved", "Once you are familiar" }) {
 			Assert.True(WaitFor(() => text.text.StartsWith(next), 15));
 			if (next == "Reaching 2") Assert.Equal(Vector3.zero, Obj("TutGate1").transform.Find("Gate").localPosition);

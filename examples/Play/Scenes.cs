@@ -341,16 +341,14 @@ public static class Scenes {
 		bool last = i < 0 || i == Standard.Length - 1;
 		Frame(last ? "" : Standard[i + 1], i < 0 || last ? "" : Challenge[i], i < 0 || last ? -1 : i + 1, out _, out _);
 
-		// The four goals around the room: left and right on the floor, the checkpoint and a pickup on the ceiling.
+		// The four goals around the room: left and right on the floor, the checkpoint and goal 3 on the ceiling.
 		GateWay[] gates = { Gate("Gate0", -8, 17), Gate("Gate1", 8, 17), Gate("Gate2", -4, 17), Gate("Gate3", 4, 17) };
-		for (int g = 0; g < 3; g++) {
-			GoalPoint goal = g == 2 ? Point<Checkpoint>("Checkpoint", -6, 10.5f, goalPickups[g], 1e6f) : Point<GoalPoint>("Goal" + g, g == 0 ? -6 : 6, 2.5f, goalPickups[g], 1e6f);
+		for (int g = 0; g < 4; g++) {
+			GoalPoint goal = g == 2 ? Point<Checkpoint>("Checkpoint", -6, 10.5f, goalPickups[g], 1e6f) : Point<GoalPoint>("Goal" + g, g == 0 ? -6 : 6, g == 3 ? 10.5f : 2.5f, goalPickups[g], 1e6f);
 			goal.subLevelNumber = g;
 			goal.levelGates = new[] { gates[g].gameObject };
 		}
 		Make("NewSpawnPoint", null, 0, 10.5f);
-		goalPickups[3].GetComponent<GoalPickup>().levelGates = new[] { gates[3].gameObject };
-		Point<PowerPoint>("GoalPickupPoint", 6, 10.5f, goalPickups[3], 1e6f);
 		PowerPoint boost = Point<PowerPoint>("BoostPoint", 3, 2.5f, boostBall, 5);
 
 		// Hazards.
@@ -427,8 +425,9 @@ public static class Scenes {
 		Btn("BtnTutMain", tut.victoryScreen.transform, ui.ReturnToMain);
 		tut.gate1 = Gate("TutGate1", -8, 17);
 		tut.gate2 = Gate("TutGate2", 8, 17);
-		tut.goal1 = Point<GoalTutorial>("TutGoal0", -6, 2.5f, goalPickups[0], 1e6f);
-		tut.goal2 = Point<GoalTutorial>("TutGoal1", 6, 2.5f, goalPickups[1], 1e6f);
+		// The goals are on the ceiling, where the ball only comes after the first message.
+		tut.goal1 = Point<GoalTutorial>("TutGoal0", -6, 10.5f, goalPickups[0], 1e6f);
+		tut.goal2 = Point<GoalTutorial>("TutGoal1", 6, 10.5f, goalPickups[1], 1e6f);
 		tut.goal1.subLevelNumber = 0; tut.goal2.subLevelNumber = 1;
 		tut.goal1.tut = tut.goal2.tut = tut;
 		tut.goal1.tag = tut.goal2.tag = "Untagged";
