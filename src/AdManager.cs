@@ -56,7 +56,8 @@ public class AdManager : MonoBehaviour {
 
 		yield return new WaitForSeconds (delay);
 
-		// If no ad is loaded yet, nothing is shown and a fresh request is made instead.
+		// If no ad is loaded yet, nothing is shown; the unloaded ad is destroyed and a fresh request is
+		// made instead.
 		if (interstitial!=null && interstitial.IsLoaded()) {
 
 			if(Debug.isDebugBuild) {
@@ -65,6 +66,9 @@ public class AdManager : MonoBehaviour {
 			interstitial.Show();
 
 		} else {
+			if (interstitial != null) {
+				interstitial.Destroy ();
+			}
 			RequestInterstitial ();
 		}
 	}

@@ -141,6 +141,9 @@ public class LaserGate : MonoBehaviour {
 				StretchAccross(mainBeam, emitter1.position, hit.point);
 				flashEffect1.SetActive(true);
 				flashEffect1.transform.position = hit.point;
+			} else {
+				flashEffect1.SetActive(false);
+				StretchAccross(mainBeam, emitter1.position, emitter2.position);
 			}
 
 			// The second beam is cast backwards only while emitter2 is active, so an object
@@ -158,6 +161,9 @@ public class LaserGate : MonoBehaviour {
 					StretchAccross(secBeam, emitter2.position, hit.point);
 					flashEffect2.SetActive(true);
 					flashEffect2.transform.position = hit.point;
+				} else {
+					flashEffect2.SetActive(false);
+					secBeam.gameObject.SetActive(false);
 				}
 			}
 		} else {

@@ -12,8 +12,8 @@ public class MagnetPrototype : MonoBehaviour {
 		rb.velocity = new Vector2(0,startSpeed);
 	}
 	
-	void Update () {
-		// Applies force every rendered frame to each collider tagged "Magnet" within radius.
+	void FixedUpdate () {
+		// Applies force every physics step to each collider tagged "Magnet" within radius.
 		Collider2D[] touching = Physics2D.OverlapCircleAll(transform.position, radius);
 		foreach(Collider2D col in touching) {
 			if(col.tag.Equals("Magnet")) {
@@ -30,7 +30,7 @@ public class MagnetPrototype : MonoBehaviour {
 		}
 	}
 
-	void FixedUpdate() {
+	void Update() {
 	}
 	
 }

@@ -46,7 +46,7 @@ public class Menu : MonoBehaviour {
     private void UpdateTransition() {
         // Each frame covers deltaTime × speed of the remaining gap. At speed 10 and 60 fps that is
         // about 17%.
-        if(Vector3.Distance(transform.position, targPos) > 0.1f)
+        if(Vector2.Distance(thisMenu.anchoredPosition, targPos) > 0.1f)
             thisMenu.anchoredPosition = Vector2.Lerp(thisMenu.anchoredPosition, targPos,
                 Time.deltaTime * transitionSpeed);
     }

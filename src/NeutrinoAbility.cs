@@ -35,7 +35,7 @@ public class NeutrinoAbility : BallManager {
 			isAlive = false;
 			StartCoroutine(RewindTime());
 		} else {
-			base.KillPlayer();
+			base.KillPlayer(respawnMenu);
 		}
 	}
 

@@ -94,7 +94,8 @@ public class Tutorial : MonoBehaviour {
 		// Shows the controls up to 10 seconds, or until the player rises to y 10, checked once per
 		// second.
 		while (secs < 10) {
-			if (player.transform.position.y >= 10f) {
+			CheckPlayer();
+			if (player && player.transform.position.y >= 10f) {
 				break;
 			}
 			yield return new WaitForSeconds(1);

@@ -45,10 +45,11 @@ public class WaypointFollower : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Restarts at index 0 but keeps curWay, so the old target is finished first.
+	/// Restarts at index 0 and clears curWay, so the new list's first waypoint is the next target.
 	/// </summary>
 	public void AddNewWayPointList(Transform newList) {
 		wayIdx = 0;
+		curWay = null;
 		waypointList = newList;
 		maxIdx = waypointList.childCount - 1;
 	}

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's objects: Object, GameObject, Component, Behaviour, MonoBehaviour,
-// Transform and RectTransform, with Unity's null semantics for destroyed objects and Instantiate's
-// copy of a hierarchy. The frame loop that drives them is in Engine.cs.
+// Transform and RectTransform, with Unity's null semantics for destroyed objects (a destroyed object's
+// transform throws MissingReferenceException) and Instantiate's copy of a hierarchy. The frame loop
+// that drives them is in Engine.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -102,7 +103,8 @@ namespace UnityEngine {
 			Engine.Register(this);
 		}
 
-		public Transform transform { get { return (Transform)components[0]; } }
+		public Transform transform { get { if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it."); return tf; } }
+		internal Transform tf { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -130,6 +132,10 @@ namespace UnityEngine {
 		public static GameObject FindWithTag(string tag) { return Engine.Live().FirstOrDefault(g => g.tag == tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Live().Where(g => g.tag == tag).ToArray(); }
+	}
+
+	public class MissingReferenceException : Exception {
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public class Component : Object {

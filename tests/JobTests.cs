@@ -313,6 +313,16 @@ public class JobTests : GameTest {
 		Assert.Equal(11, Obj("MainBeam").GetComponent<LineRenderer>().positions[1].y, 1);
 		Assert.True(WaitFor(() => !pulsed.activated, 1.1f));
 		Assert.True(WaitFor(() => pulsed.activated, 1.1f));
+		GameObject block = new GameObject("Block");
+		block.AddComponent<Rigidbody2D>().gravityScale = 0;
+		block.AddComponent<BoxCollider2D>();
+		block.transform.position = new Vector3(-3, 10.5f, 0);
+		Wait(0.1f);
+		Assert.Equal(11, Obj("MainBeam").GetComponent<LineRenderer>().positions[1].y, 1);
+		block.transform.position = new Vector3(-2.4f, 10.5f, 0);
+		Wait(0.1f);
+		Assert.Equal(8, Obj("MainBeam").GetComponent<LineRenderer>().positions[1].y, 1);
+		Assert.False(Obj("FlashEffect1").activeSelf);
 
 		Assert.True(Get<LaserGate>("LaserDeactivated").activated);
 		Assert.False(Get<LaserGate>("LaserTriggered").activated);
@@ -330,8 +340,9 @@ public class JobTests : GameTest {
 		Assert.InRange(crate.transform.position.x, 39.9f, 40);
 		Assert.True(WaitFor(() => !Get<LavaPump>("LavaPump").isOn));
 		Assert.Equal(1, crate.GetComponent<LavaContainer>().amount);
-		Assert.True(WaitFor(() => !crate));
-		Assert.Equal(50, crate.transform.position.x, 0);
+		float x = 0;
+		Assert.True(WaitFor(() => { if (crate) x = crate.transform.position.x; return !crate; }));
+		Assert.Equal(50, x, 0);
 
 		Get<WaterRoom>("WaterRoom").trigger = true;
 		Wait(2);
@@ -355,6 +366,12 @@ public class JobTests : GameTest {
 		Assert.Equal(spin + 90, Get<Rigidbody2D>("Spinner").rotation, 0);
 		Assert.NotEqual(roll.eulerAngles.z, Obj("Roller").transform.rotation.eulerAngles.z, 0);
 		GameObject first = GameObject.Find("LavaContainer(Clone)");
+		GameObject stop = new GameObject("Stop");
+		stop.transform.position = first.transform.position + new Vector3(0, -2, 0);
+		stop.transform.parent = new GameObject("Route").transform;
+		first.GetComponent<WaypointFollower>().AddNewWayPointList(stop.transform.parent);
+		Wait(1);
+		Assert.Equal(-12, first.transform.position.y, 0);
 		Assert.True(WaitFor(() => Obj("PowerContainer").transform.position.x > 44.5f, 4));
 		Assert.True(WaitFor(() => Obj("PowerContainer").transform.position.x < 30.5f, 4));
 		Wait(5);
@@ -381,6 +398,7 @@ public class JobTests : GameTest {
 		}
 		Assert.Equal(new Vector3(0, 3, 0), Obj("TutGate1").transform.Find("Gate").localPosition);
 		Assert.True(WaitFor(() => OnScreen(Y("TutVictory")), 15));
+		Assert.False(OnScreen(Y("ControlIndicators")));
 	}
 
 	[Fact]
@@ -420,8 +438,13 @@ public class JobTests : GameTest {
 	[Fact]
 	public void PrototypeBallIsPulledMovedByClicksAndInverted() {
 		Engine.LoadScene("Prototype");
+		for (int i = 0; i < 15; i++) Engine.Step(1f / 30);
+		float at30Fps = Get<Rigidbody2D>("PrototypeBall").velocity.x;
+		Restart();
+		Engine.LoadScene("Prototype");
 		Wait(0.5f);
 		Assert.True(Get<Rigidbody2D>("PrototypeBall").velocity.x > 0);
+		Assert.Equal(at30Fps, Get<Rigidbody2D>("PrototypeBall").velocity.x, 2);
 		Input.ClickMouse(0, new Vector2(960, 740));
 		Wait(0.02f);
 		Assert.InRange(Vector3.Distance(new Vector3(0, 3.7f, 0), Obj("PrototypeBall").transform.position), 0, 0.3f);
