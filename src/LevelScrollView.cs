@@ -17,7 +17,7 @@ public class LevelScrollView : MonoBehaviour {
 
         // One step per card plus a fixed extra. For example, 4 children give 0.25 + 0.0645 =
         // 0.3145.
-        spacing = 1 / (float)content.childCount + (64.5f/1000f);
+        spacing = 1 / (float)content.childCount + 0.0645f;
 
         Debug.Log(spacing);
     }
@@ -35,6 +35,6 @@ public class LevelScrollView : MonoBehaviour {
         Debug.Log(Mathf.RoundToInt(thisRect.horizontalNormalizedPosition / spacing));
         // Snaps to the nearest step plus a 0.129 offset. For example, 0.4 with a spacing of 0.3145
         // rounds to step 1, giving 0.4435.
-        thisRect.horizontalNormalizedPosition = (129f / 1000) + spacing * Mathf.RoundToInt(thisRect.horizontalNormalizedPosition / spacing);
+        thisRect.horizontalNormalizedPosition = 0.129f + spacing * Mathf.RoundToInt(thisRect.horizontalNormalizedPosition / spacing);
     }
 }
