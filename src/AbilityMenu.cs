@@ -88,7 +88,7 @@ public class AbilityMenu : MonoBehaviour {
 
         txtDescription.text = player.GetComponent<BallManager>().description;
 
-        displayGO = Instantiate(player, displaySpawnPoint.position, Quaternion.identity) as GameObject;
+        displayGO = Instantiate(player, displaySpawnPoint.position, Quaternion.identity);
 
         // The copy clings to the platform, but its input and camera are off so the preview does
         // not take control.

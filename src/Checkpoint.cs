@@ -24,7 +24,7 @@ public class Checkpoint : GoalPoint {
 
 			Debug.Log ("Checkpoint reached!");
 
-			GameObject comp = Instantiate (completedEffect, playerTrans.position, Quaternion.identity) as GameObject;
+			Instantiate (completedEffect, playerTrans.position, Quaternion.identity);
 
 			GameObject levelManager = GameObject.Find("LevelManager");
 			// Moves the level manager to NewSpawnPoint, making it the respawn position.

@@ -13,7 +13,7 @@ public class GoalPickup : PowerBall{
 
 		Debug.Log ("Goal reached!");
 
-		GameObject comp = Instantiate (deathEffect, transform.position, Quaternion.identity) as GameObject;
+		Instantiate (deathEffect, transform.position, Quaternion.identity);
 
 		foreach (GameObject gate in levelGates) {
 

@@ -106,7 +106,7 @@ public class GoalPoint : PowerPoint {
 			sound.PlayGoalReached ();
 
 			// On arrival the player and power ball are destroyed before the goal is recorded.
-			GameObject comp = Instantiate (completedEffect, playerTrans.position, Quaternion.identity) as GameObject;
+			Instantiate (completedEffect, playerTrans.position, Quaternion.identity);
 
 			foreach (GameObject gate in levelGates) {
 

@@ -50,7 +50,7 @@ public class GoalTutorial : GoalPoint {
 			if (Debug.isDebugBuild) {
 				Debug.Log("Goal reached!");
 			}
-			GameObject temp = (GameObject)Instantiate(completedEffect, playerTrans.position, Quaternion.identity);
+			Instantiate(completedEffect, playerTrans.position, Quaternion.identity);
 
 			// Closing the level gates before the player is destroyed keeps the area shut while the
 			// tutorial message shows.

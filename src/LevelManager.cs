@@ -174,6 +174,6 @@ public class LevelManager : MonoBehaviour {
 		if(player != null) {
 			Destroy(player);
 		}
-		player = Instantiate(playerPrefab, transform.position, Quaternion.identity) as GameObject;
+		player = Instantiate(playerPrefab, transform.position, Quaternion.identity);
 	}
 }

@@ -56,10 +56,10 @@ public class PowerBall : MonoBehaviour {
 
 	public virtual void KillThis() {
 
-		GameObject comp = Instantiate (deathEffect, transform.position, Quaternion.identity) as GameObject;
+		GameObject effect = Instantiate (deathEffect, transform.position, Quaternion.identity);
 
 		// The death effect is removed after 1.5 seconds.
-		Destroy (comp, 1.5f);
+		Destroy (effect, 1.5f);
 		Destroy (gameObject);
 	}
 

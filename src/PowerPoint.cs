@@ -109,7 +109,7 @@ public class PowerPoint : MonoBehaviour {
 		isActivated = true;
 
 		//spawn a "copy" at the spawn point
-		powerBall = (GameObject)Instantiate(powerBallPref, powerBallSpawnPoint.position, Quaternion.identity);
+		powerBall = Instantiate(powerBallPref, powerBallSpawnPoint.position, Quaternion.identity);
 		currentCol = OnColor;
 	}
 

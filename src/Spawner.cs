@@ -27,9 +27,9 @@ public class Spawner : MonoBehaviour {
 	IEnumerator Spawn() {
 		while (enabled) {
 			//create a copy of the prefab
-			GameObject temp = (GameObject)Instantiate(pref, transform.position, pref.transform.rotation);
+			GameObject spawned = Instantiate(pref, transform.position, pref.transform.rotation);
 			if (waypointsToFollow != null) {
-				temp.GetComponent<WaypointFollower>().waypointList = waypointsToFollow;
+				spawned.GetComponent<WaypointFollower>().waypointList = waypointsToFollow;
 			}
 			// rate is spawns per second, e.g. 0.1 gives one every 10 seconds; 0 makes the delay
 			// infinite.
