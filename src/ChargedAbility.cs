@@ -104,7 +104,7 @@ public class ChargedAbility : Magnetism4 {
 		}
 		//calculate avarage
 		normal = normal.normalized;
-		point /= (float)normCounter;
+		point /= normCounter;
 
 		Vector2 hoverNormal = normal;
 		// The tangent to the surface is turned to agree with the current travel direction.
@@ -131,7 +131,7 @@ public class ChargedAbility : Magnetism4 {
 
 		// Pushes along the surface normal by the height error; e.g. height 1, distance 0.8, factor
 		// 5 gives 0.1*0.2*5 = 0.1.
-		hoverNormal = 0.1f * (hoverHeight - Vector2.Distance((Vector2)transform.position, point)) * hoverCorrectFactor * hoverNormal;
+		hoverNormal = 0.1f * (hoverHeight - Vector2.Distance(transform.position, point)) * hoverCorrectFactor * hoverNormal;
 		if(debug) Debug.DrawRay(transform.position, normal, Color.green);
 		
 		// Speed never falls below the current, base or stored speed.

@@ -93,7 +93,7 @@ public class LaserGate : MonoBehaviour {
 
 		for (int i = 0; i < segments; i++) {
 			//this will give us a 0 -> 1 value once every segment
-			float progress = (float)i / (float)(segments - 1);
+			float progress = (float)i / (segments - 1);
 			Vector3 tP = fromPos;
 			Vector3 nP = endPos;
 			nP.z = -0.1f;

@@ -78,7 +78,7 @@ public class LevelManager : MonoBehaviour {
 		}
 		if(persistent) {
 			// E.g. 3 of 4 goals gives 0.75.
-			persistent.GetComponent<LevelSetup>().SetGoalPercent((float)goalsComplete / (float) goalsToComplete);
+			persistent.GetComponent<LevelSetup>().SetGoalPercent((float)goalsComplete / goalsToComplete);
 		}
 		// Equality means the unlock fires when the count reaches goalsToUnlock exactly.
 		if(goalsComplete == goalsToUnlock) {

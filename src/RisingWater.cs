@@ -37,9 +37,6 @@ public class RisingWater : MonoBehaviour {
 	void UpdateWater() {
 		curAmount = amount;
 		
-		//calculate height of lava in prefab world space
-		float yHeight = height * amount;
-		
 		//set new height value
 		transform.position = new Vector3(transform.position.x, amount * (height/2f) + bottomHeight, transform.position.z);
 		
