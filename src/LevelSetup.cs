@@ -91,11 +91,11 @@ public class LevelSetup : MonoBehaviour {
 
 			LevelManager manager = GameObject.Find ("LevelManager").GetComponent<LevelManager>();
 
-			GameObject[] goalPools = GameObject.FindGameObjectsWithTag ("GoalPoint");
+			GameObject[] goalPoints = GameObject.FindGameObjectsWithTag ("GoalPoint");
 
-			foreach (GameObject goalPool in goalPools) {
+			foreach (GameObject goalPoint in goalPoints) {
 
-				GoalPoint goal = goalPool.GetComponent<GoalPoint> ();
+				GoalPoint goal = goalPoint.GetComponent<GoalPoint> ();
 				// Goal progress is keyed by scene name plus sub-level number, e.g. "Forge2".
 				int goalStatus = LoadGoalStatus (goal.subLevelNumber, scene);
 				bool isCompleted = goalStatus > 0;
