@@ -140,9 +140,10 @@ namespace UnityEngine {
 				rb.Step(dt);
 			var now = new HashSet<(Component, Component)>();
 			var c2 = Live<Collider2D>().ToList();
+			var bodies = c2.Select(Body).ToList();
 			for (int i = 0; i < c2.Count; i++)
 				for (int j = i + 1; j < c2.Count; j++) {
-					Rigidbody2D a = Body(c2[i]), b = Body(c2[j]);
+					Rigidbody2D a = bodies[i], b = bodies[j];
 					if ((a || b) && a != b && c2[i].Overlaps(c2[j])) now.Add((c2[i], c2[j]));
 				}
 			var c3 = Live<Collider>().ToList();
