@@ -120,9 +120,10 @@ public class RuleTests : GameTest {
 	public void PowerPointHoldsOneBallAndRespawnsItAfterItsCooldown() {
 		PlayReactor(false);
 		PowerPoint point = Get<PowerPoint>("BoostPoint");
-		int balls = GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "BoostBall(Clone)" && g.transform.position.x < 20);
+		int BoostBalls() { return GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "BoostBall(Clone)" && g.transform.position.x < 20); }
+		int balls = BoostBalls();
 		point.Activate();
-		Assert.Equal(balls, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "BoostBall(Clone)" && g.transform.position.x < 20));
+		Assert.Equal(balls, BoostBalls());
 		Material indicator = Obj("BoostPoint").transform.Find("PowerPointBase").GetComponent<Renderer>().material;
 		point.Deactivate();
 		Wait(4.9f);
@@ -131,7 +132,7 @@ public class RuleTests : GameTest {
 		Assert.True(dim < 0.05f);
 		Wait(0.2f);
 		Assert.True(point.IsActivated);
-		Assert.Equal(balls + 1, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "BoostBall(Clone)" && g.transform.position.x < 20));
+		Assert.Equal(balls + 1, BoostBalls());
 		Wait(0.5f);
 		Assert.True(indicator.GetColor("_EmissionColor").r > dim);
 	}
